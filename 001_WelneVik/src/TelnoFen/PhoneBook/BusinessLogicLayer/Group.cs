@@ -1,7 +1,6 @@
 #region Namespaces Used
 using TelnoFen.PhoneBook.DataAccessLayer ;
 using TelnoFen.PhoneBook.Providers;
-using TelnoFen.PhoneBook.Providers.Globals; 
 #endregion
 namespace TelnoFen.PhoneBook.BusinessLogicLayer
 {
@@ -24,9 +23,9 @@ namespace TelnoFen.PhoneBook.BusinessLogicLayer
 		/// </summary>
 		static Group() 
 		{
-			// Groups go through the Access provider while people go through the SQL provider, so
-			// groups and people are stored through two separate back ends.
-			objGroupProvider = DataAccessLayer.GroupProvider.Instance (Providers.Globals.Providers.AccessProvider);
+			// Groups go through the SQL provider, registered as SqlGroup, the same back end as
+			// people.
+			objGroupProvider = DataAccessLayer.GroupProvider.Instance (Providers.Globals.Providers.SqlGroup);
 		}
 		#endregion
 		#region Methods

@@ -1,7 +1,6 @@
 #region Namespaces Used
 using TelnoFen.PhoneBook.DataAccessLayer ;
 using TelnoFen.PhoneBook.Providers ;
-using TelnoFen.PhoneBook.Providers.Globals;
 #endregion
 namespace TelnoFen.PhoneBook.BusinessLogicLayer
 {
@@ -24,9 +23,9 @@ namespace TelnoFen.PhoneBook.BusinessLogicLayer
 		/// </summary>
 		static Person() 
 		{
-			// The SQL provider is used here, unlike Group, which uses Access, so the two entities
-			// do not share a store through this layer.
-			objPersonProvider = DataAccessLayer.PersonProvider.Instance (Providers.Globals.Providers.SqlProvider);
+			// The SQL provider is used here, registered as SqlPerson, as Group uses SqlGroup, so
+			// the two entities share one store through this layer.
+			objPersonProvider = DataAccessLayer.PersonProvider.Instance (Providers.Globals.Providers.SqlPerson);
 		}
 		#endregion
 		#region Methods

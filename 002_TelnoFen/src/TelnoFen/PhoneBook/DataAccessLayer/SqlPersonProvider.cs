@@ -332,7 +332,7 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
             string strSort = "";
             string strOrder = ",";
             //Determin SortOrder
-            if (_searchinfo.SortBy == Globals.SortBy.Descending)
+            if (_searchinfo.SortBy == Globals.SortBy.Desc)
                 strOrder = " Desc,";
 
             //Check wich one to To be sorted!
@@ -352,11 +352,11 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
         //trasforms the type of search
         private string GetNameField(SearchCriteriaInfo _searchinfo)
         {
-            if (_searchinfo.FilterNameBy == Globals.FilterNameBy.All || _searchinfo.FilterNameBy == Globals.FilterNameBy.Contains)
+            if (_searchinfo.FilterNameBy == Globals.FilterNameBy.ALL || _searchinfo.FilterNameBy == Globals.FilterNameBy.Contains)
                 return _searchinfo.Name.Length == 0 ? "" : "like '%" + EscapeQuotes(_searchinfo.Name) + "%'";
-            if (_searchinfo.FilterNameBy == Globals.FilterNameBy.StartsWith)
+            if (_searchinfo.FilterNameBy == Globals.FilterNameBy.StartWith)
                 return _searchinfo.Name.Length == 0 ? "" : "like '" + EscapeQuotes(_searchinfo.Name) + "%'";
-            if (_searchinfo.FilterNameBy == Globals.FilterNameBy.EndsWith)
+            if (_searchinfo.FilterNameBy == Globals.FilterNameBy.EndWith)
                 return _searchinfo.Name.Length == 0 ? "" : "like '%" + EscapeQuotes(_searchinfo.Name) + "'";
 
             return "";//no searhing for the name!

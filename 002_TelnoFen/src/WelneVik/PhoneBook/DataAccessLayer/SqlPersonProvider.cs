@@ -288,17 +288,17 @@ namespace WelneVik.PhoneBook.DataAccessLayer
         }
         private string GetNameField(SearchCriteriaInfo _searchinfo)
         {
-            // Equal
-            if (_searchinfo.FilterNameBy == Globals.FilterNameBy.Equal
-                || _searchinfo.FilterNameBy == Globals.FilterNameBy.Like)
+            // ALL or Contains
+            if (_searchinfo.FilterNameBy == Globals.FilterNameBy.ALL
+                || _searchinfo.FilterNameBy == Globals.FilterNameBy.Contains)
             {
                 return (_searchinfo.Name.Length == 0 ? "" : "like '%" + _searchinfo.Name.Replace("'", "''") + "%'");
             }
-            else if (_searchinfo.FilterNameBy == Globals.FilterNameBy.StartsWith)
+            else if (_searchinfo.FilterNameBy == Globals.FilterNameBy.StartWith)
             {
                 return (_searchinfo.Name.Length == 0 ? "" : "like '" + _searchinfo.Name.Replace("'", "''") + "%'");
             }
-            else if (_searchinfo.FilterNameBy == Globals.FilterNameBy.EndsWith)
+            else if (_searchinfo.FilterNameBy == Globals.FilterNameBy.EndWith)
             {
                 return (_searchinfo.Name.Length == 0 ? "" : "like '%" + _searchinfo.Name.Replace("'", "''") + "'");
             }
@@ -316,7 +316,7 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             String _sort = "";
             String _byOrder = ",";
 
-            if (_searchinfo.SortBy == Globals.SortBy.Descending)
+            if (_searchinfo.SortBy == Globals.SortBy.Desc)
                 _byOrder = " Desc,";
 
             if (_searchinfo.SortByName)
