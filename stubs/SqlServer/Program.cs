@@ -196,14 +196,17 @@ class TdsSession
             command.CommandText = sql.Append(')').ToString();
 
             await using var reader = await command.ExecuteReaderAsync();
-            var types = Enumerable.Range(0, reader.FieldCount).Select(reader.GetFieldType).ToArray();
+            // A date column comes as DateOnly, and goes on as datetime.
+            var types = Enumerable.Range(0, reader.FieldCount).Select(reader.GetFieldType)
+                .Select(t => t == typeof(DateOnly) ? typeof(DateTime) : t).ToArray();
             result.ColumnMetadata(types, Enumerable.Range(0, reader.FieldCount).Select(reader.GetName).ToArray());
             long rows = 0;
             while (await reader.ReadAsync())
             {
                 result.Byte(0xD1);
                 for (int i = 0; i < types.Length; i++)
-                    result.Value(types[i], await reader.IsDBNullAsync(i) ? null : reader.GetValue(i));
+                    result.Value(types[i], await reader.IsDBNullAsync(i) ? null
+                        : types[i] == typeof(DateTime) ? reader.GetDateTime(i) : reader.GetValue(i));
                 rows++;
             }
             result.Done(0xFF, DoneMore | DoneCount, 0xC1, rows);
