@@ -162,6 +162,7 @@ namespace WelneVik.WorkShop.PhoneBook
             this.treeofgroups = new System.Windows.Forms.TreeView();
             this.btnRemovegroup = new System.Windows.Forms.Button();
             this.btnAddGroup = new System.Windows.Forms.Button();
+            this.btnAddPerson = new System.Windows.Forms.Button();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.grdvwPersons = new System.Windows.Forms.DataGridView();
             this.PersonId = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -219,6 +220,16 @@ namespace WelneVik.WorkShop.PhoneBook
             this.btnAddGroup.Text = "Add Group";
             this.btnAddGroup.UseVisualStyleBackColor = true;
             this.btnAddGroup.Click += new System.EventHandler(this.btnAddGroup_Click);
+            // 
+            // btnAddPerson
+            // 
+            this.btnAddPerson.Location = new System.Drawing.Point(680, 0);
+            this.btnAddPerson.Name = "btnAddPerson";
+            this.btnAddPerson.Size = new System.Drawing.Size(120, 21);
+            this.btnAddPerson.TabIndex = 5;
+            this.btnAddPerson.Text = "Advanced Search";
+            this.btnAddPerson.UseVisualStyleBackColor = true;
+            this.btnAddPerson.Click += new System.EventHandler(this.btnAddPerson_Click);
             // 
             // groupBox1
             // 
@@ -283,6 +294,7 @@ namespace WelneVik.WorkShop.PhoneBook
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(808, 405);
+            this.Controls.Add(this.btnAddPerson);
             this.Controls.Add(this.groupBox1);
             this.Controls.Add(this.grpPgroup);
             this.HelpButton = true;
@@ -307,6 +319,7 @@ namespace WelneVik.WorkShop.PhoneBook
         private TreeView treeofgroups;
         private Button btnRemovegroup;
         private Button btnAddGroup;
+        private Button btnAddPerson;
         private GroupBox groupBox1;
         private DataGridView grdvwPersons;
         private DataGridViewTextBoxColumn PersonId;
