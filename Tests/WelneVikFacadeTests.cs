@@ -1,0 +1,87 @@
+using System;
+using System.Linq;
+using WelneVik.PhoneBook.BusinessLogicLayer;
+using WelneVik.PhoneBook.Providers;
+using Xunit;
+
+namespace WelneVik.PhoneBook.Tests
+{
+    /// <summary>
+    /// WelneVik's facades as a caller uses them: InitGroup and InitPerson read GroupSection.
+    /// </summary>
+    public class WelneVikFacadeTests
+    {
+        [Fact]
+        public void Group_is_added_found_moved_to_the_roots_and_deleted()
+        {
+            GroupInfo root = new GroupInfo();
+            root.Name = "Root" + Guid.NewGuid().ToString("N");
+            Assert.True(Group.Add(root));
+            GroupInfo child = new GroupInfo();
+            child.Name = "Child" + Guid.NewGuid().ToString("N");
+            child.ParentGroup = root.AutoId;
+            Assert.True(Group.Add(child));
+
+            Assert.Equal(new[] { child.Name }, Group.GetChilds(root.AutoId).Select(g => g.Name));
+            Assert.Equal(child.Name, Group.GetInfo(child.AutoId).Name);
+            Assert.Contains(Group.Find(), g => g.AutoId == child.AutoId && g.ParentGroup == root.AutoId);
+
+            child.ParentGroup = 0;
+            Assert.True(Group.Modify(child));
+            Assert.Equal(new[] { root.AutoId, child.AutoId }, Group.GetRoots().Select(g => g.AutoId).Where(id => id >= root.AutoId));
+            Assert.True(Group.Delete(root.AutoId));
+            Assert.Equal(0, Group.GetInfo(child.AutoId).ParentGroup);
+            Assert.True(Group.Delete(child.AutoId));
+        }
+
+        [Fact]
+        public void Person_is_added_found_modified_and_deleted()
+        {
+            GroupInfo group = new GroupInfo();
+            group.Name = "Persons" + Guid.NewGuid().ToString("N");
+            Assert.True(Group.Add(group));
+            PersonInfo person = new PersonInfo();
+            person.FName = "Signe";
+            person.LName = "Dahl" + Guid.NewGuid().ToString("N");
+            person.EMail = "signe@example.org";
+            person.BirthDate = new DateTime(1999, 9, 9);
+            person.Group = group;
+            person.Telephones = new[] {
+                new PersonTelephoneInfo { Number = "0909", TelephoneType = Globals.TelephoneTypes.Mobile },
+                new PersonTelephoneInfo { Number = "0101", TelephoneType = Globals.TelephoneTypes.Work, WorkExt = 3 } };
+            Assert.True(Person.Add(person));
+
+            PersonInfo info = Person.GetInfo(person.AutoId);
+            Assert.Equal(new[] { "signe@example.org", null, group.Name }, new[] { info.EMail, info.Address, info.Group.Name });
+            Assert.Equal(new[] { "Mobile", "Work" }, info.Telephones.Select(t => t.TelephoneType.ToString()));
+            Assert.Contains(Person.Find(), p => p.AutoId == person.AutoId);
+
+            // Contains with the number sort: the person's telephones come in number order.
+            SearchCriteriaInfo criteria = new SearchCriteriaInfo();
+            criteria.Name = person.LName.Substring(2);
+            criteria.FilterNameBy = Globals.FilterNameBy.Contains;
+            criteria.SortByTele = true;
+            criteria.SortBy = Globals.SortBy.Asc;
+            Assert.Equal(new[] { "0101", "0909" }, Person.Find(criteria).Single().Telephones.Select(t => t.Number));
+
+            info.EMail = null;
+            info.Telephones = new[] { new PersonTelephoneInfo { Number = "0707" } };
+            Assert.True(Person.Modify(info));
+            PersonInfo modified = Person.GetInfo(person.AutoId);
+            Assert.Null(modified.EMail);
+            Assert.Equal(new[] { "0707" }, modified.Telephones.Select(t => t.Number));
+            Assert.True(Person.Delete(person.AutoId));
+            Assert.Null(Person.GetInfo(person.AutoId));
+        }
+
+        [Fact]
+        public void Facades_answer_unsaved_and_missing_input_without_a_call()
+        {
+            // A person with no Group would throw if Modify reached the database.
+            Assert.False(Person.Modify(new PersonInfo()));
+            Assert.Null(Person.Find(null));
+            Assert.Null(Person.GetInfo(0));
+            Assert.Null(Group.GetInfo(0));
+        }
+    }
+}
