@@ -88,13 +88,17 @@ namespace TelnoFen.PhoneBook.Tests
         }
 
         [Fact]
-        public void Facades_answer_unsaved_and_missing_input_without_a_call()
+        public void Both_facades_answer_unsaved_and_missing_input_without_a_call()
         {
             // A person with no Group would throw if Modify reached the database.
             Assert.False(Person.Modify(new PersonInfo()));
             Assert.Null(Person.Find(null));
             Assert.Null(Person.GetInfo(0));
             Assert.Null(Group.GetInfo(0));
+            Assert.False(WelneVik.PhoneBook.BusinessLogicLayer.Person.Modify(new WelneVik.PhoneBook.Providers.PersonInfo()));
+            Assert.Null(WelneVik.PhoneBook.BusinessLogicLayer.Person.Find(null));
+            Assert.Null(WelneVik.PhoneBook.BusinessLogicLayer.Person.GetInfo(0));
+            Assert.Null(WelneVik.PhoneBook.BusinessLogicLayer.Group.GetInfo(0));
         }
     }
 }

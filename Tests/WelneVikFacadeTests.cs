@@ -73,15 +73,5 @@ namespace WelneVik.PhoneBook.Tests
             Assert.True(Person.Delete(person.AutoId));
             Assert.Null(Person.GetInfo(person.AutoId));
         }
-
-        [Fact]
-        public void Facades_answer_unsaved_and_missing_input_without_a_call()
-        {
-            // A person with no Group would throw if Modify reached the database.
-            Assert.False(Person.Modify(new PersonInfo()));
-            Assert.Null(Person.Find(null));
-            Assert.Null(Person.GetInfo(0));
-            Assert.Null(Group.GetInfo(0));
-        }
     }
 }
