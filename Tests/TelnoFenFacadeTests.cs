@@ -3,6 +3,7 @@ using System.Linq;
 using TelnoFen.PhoneBook.BusinessLogicLayer;
 using TelnoFen.PhoneBook.Providers;
 using Xunit;
+using static WelneVik.WorkShop.Tests.BusinessLayerTests;
 
 namespace TelnoFen.PhoneBook.Tests
 {
@@ -12,11 +13,6 @@ namespace TelnoFen.PhoneBook.Tests
     public class TelnoFenFacadeTests
     {
         #region Helpers
-        static string Unique(string name)
-        {
-            return name + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         static GroupInfo NewGroup(string name, int parent)
         {
             GroupInfo _info = new GroupInfo();

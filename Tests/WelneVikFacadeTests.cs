@@ -3,6 +3,7 @@ using System.Linq;
 using WelneVik.PhoneBook.BusinessLogicLayer;
 using WelneVik.PhoneBook.Providers;
 using Xunit;
+using static WelneVik.WorkShop.Tests.BusinessLayerTests;
 
 namespace WelneVik.PhoneBook.Tests
 {
@@ -15,10 +16,10 @@ namespace WelneVik.PhoneBook.Tests
         public void Group_is_added_found_moved_to_the_roots_and_deleted()
         {
             GroupInfo root = new GroupInfo();
-            root.Name = "Root" + Guid.NewGuid().ToString("N");
+            root.Name = Unique("Root");
             Assert.True(Group.Add(root));
             GroupInfo child = new GroupInfo();
-            child.Name = "Child" + Guid.NewGuid().ToString("N");
+            child.Name = Unique("Child");
             child.ParentGroup = root.AutoId;
             Assert.True(Group.Add(child));
 
@@ -38,11 +39,11 @@ namespace WelneVik.PhoneBook.Tests
         public void Person_is_added_found_modified_and_deleted()
         {
             GroupInfo group = new GroupInfo();
-            group.Name = "Persons" + Guid.NewGuid().ToString("N");
+            group.Name = Unique("Persons");
             Assert.True(Group.Add(group));
             PersonInfo person = new PersonInfo();
             person.FName = "Signe";
-            person.LName = "Dahl" + Guid.NewGuid().ToString("N");
+            person.LName = Unique("Dahl");
             person.EMail = "signe@example.org";
             person.BirthDate = new DateTime(1999, 9, 9);
             person.Group = group;
