@@ -1,7 +1,10 @@
 -- The phone book's database for PostgreSQL 15: the three tables, and the stored procedures that
 -- SqlHelper calls, as functions of the same names. stubs/SqlServer calls each one by name with the
 -- call's parameters by name, so every parameter has a default for those that SqlClient leaves out.
--- Load it into an empty database: psql -v ON_ERROR_STOP=1 -f Database/PhoneBook.sql
+-- Load it into an empty database: psql -v ON_ERROR_STOP=1 <Database/PhoneBook.sql
+
+-- Names match without regard to case, as under SQL Server's default collation.
+CREATE EXTENSION citext;
 
 -- The sort list that the providers build joins text with + as SQL Server does.
 CREATE OPERATOR + (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat);
@@ -134,7 +137,7 @@ BEGIN
         'SELECT * FROM PersonRows WHERE ($1 = 0 OR GroupId = $1)'
         || ' AND ($2 = '''' OR BirthDate >= $2::date) AND ($3 = '''' OR BirthDate <= $3::date)'
         || ' AND ($4 = 0 OR Tele_Type = $4) AND (coalesce($5, '''') = '''' OR strpos(Number, $5) > 0)'
-        || CASE WHEN coalesce($1, '') = '' THEN '' ELSE ' AND FName + '' '' + LName ' || $1 END
+        || CASE WHEN coalesce($1, '') = '' THEN '' ELSE ' AND (FName + '' '' + LName)::citext ' || $1 END
         || ' ORDER BY ' || CASE WHEN coalesce($7, '') = '' THEN '' ELSE $7 || ', ' END || 'AutoId'
         USING $2, $3, $4, $5, $6;
 END

@@ -3,13 +3,15 @@
 # a private PostgreSQL 15 cluster with Database/PhoneBook.sql loaded, and stubs/SqlServer, the
 # SQL Server stand-in, on 127.0.0.1 at PHONEBOOK_SQL_PORT (14330, as "strcon" in the App.config files).
 #   Database/db.sh [--fresh] COMMAND [ARGS...]
-# The data stays between runs in .data/ (git ignores it); --fresh runs on a new, empty database.
+# The data stays between runs in .data/ (git ignores it), as root in ~postgres/phonebook, which the
+# user postgres can reach wherever the checkout lies; --fresh runs on a new, empty database.
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 port=${PHONEBOOK_SQL_PORT:-14330}
 pgbin=/usr/lib/postgresql/15/bin
 
 data=$root/.data/pgdata
+[ "$(id -u)" = 0 ] && data=~postgres/phonebook/pgdata
 if [ "${1:-}" = "--fresh" ]; then
     shift
     data=$(mktemp -d /tmp/phonebook-pg.XXXXXX)/pgdata
@@ -36,7 +38,7 @@ as_pg "$pgbin/pg_ctl" -D "$data" -l "$(dirname "$data")/postgres.log" -w \
 
 if ! as_pg psql -h "$sock" -U postgres -Atc "SELECT 1 FROM pg_database WHERE datname = 'phonebook'" | grep -q 1; then
     as_pg createdb -h "$sock" -U postgres phonebook
-    as_pg psql -q -h "$sock" -U postgres -d phonebook -v ON_ERROR_STOP=1 -f "$root/Database/PhoneBook.sql"
+    as_pg psql -q -h "$sock" -U postgres -d phonebook -v ON_ERROR_STOP=1 <"$root/Database/PhoneBook.sql"
 fi
 
 dotnet build -v q -nologo "$root/stubs/SqlServer/SqlServer.csproj" >/dev/null

@@ -155,6 +155,9 @@ namespace WelneVik.WorkShop.Tests
             criteria.Name = "O'N";
             criteria.FilterNameBy = Globals.FilterNameBy.Contains;
             Assert.Equal(new[] { "Liam" }, Names(criteria));
+            // Names match without regard to case.
+            criteria.Name = "anna";
+            Assert.Equal(new[] { "Anna", "Bo" }, Names(criteria));
         }
 
         [Fact]
