@@ -18,8 +18,8 @@ if [ "${1:-}" = "--fresh" ]; then
 fi
 sock=$(mktemp -d /tmp/phonebook-sock.XXXXXX)
 
-# PostgreSQL won't run as root: as root, the cluster is run by the user postgres.
-as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
+# PostgreSQL won't run as root: as root, the cluster is run by the user postgres, from /
+as_pg() { if [ "$(id -u)" = 0 ]; then (cd / && runuser -u postgres -- "$@"); else "$@"; fi; }
 
 mkdir -p "$(dirname "$data")"
 [ "$(id -u)" = 0 ] && chown postgres "$(dirname "$data")" "$sock"
