@@ -59,11 +59,11 @@ LANGUAGE sql AS $$
     INSERT INTO Groups (Name, ParentGroup) VALUES ($1, $2) RETURNING AutoId
 $$;
 
--- A ParentGroup of 0 makes the group a root again.
+-- Returns the group's id, or NULL when there is no such group.
 CREATE FUNCTION UpdateGroup(GroupId int DEFAULT NULL, Name text DEFAULT NULL, ParentGroup int DEFAULT NULL)
 RETURNS int LANGUAGE sql AS $$
-    WITH u AS (UPDATE Groups SET Name = $2, ParentGroup = NULLIF($3, 0) WHERE AutoId = $1 RETURNING AutoId)
-    SELECT coalesce(max(AutoId), 0) FROM u
+    WITH u AS (UPDATE Groups SET Name = $2, ParentGroup = $3 WHERE AutoId = $1 RETURNING AutoId)
+    SELECT max(AutoId) FROM u
 $$;
 
 -- Returns how many groups went: the group and every group below it.
@@ -105,6 +105,7 @@ LANGUAGE sql AS $$
     VALUES ($1, $2, $3, $4, $5, $6, $7, $8, $9) RETURNING AutoId
 $$;
 
+-- Returns the person's id, or NULL when there is no such person.
 CREATE FUNCTION UpdatePerson(PersonId int DEFAULT NULL, FName text DEFAULT NULL, LName text DEFAULT NULL,
     JobTitle text DEFAULT NULL, BirthDate date DEFAULT NULL, Address text DEFAULT NULL, EMail text DEFAULT NULL,
     GroupId int DEFAULT NULL, Note text DEFAULT NULL, Image bytea DEFAULT NULL,
@@ -113,7 +114,7 @@ LANGUAGE sql AS $$
     WITH u AS (UPDATE Persons SET FName = $2, LName = $3, JobTitle = $4, BirthDate = $5, Address = $6,
                    EMail = $7, GroupId = $8, Note = $9, Image = $10, LastModifiedDate = $11
                WHERE AutoId = $1 RETURNING AutoId)
-    SELECT coalesce(max(AutoId), 0) FROM u
+    SELECT max(AutoId) FROM u
 $$;
 
 CREATE FUNCTION DeletePerson(AutoId int DEFAULT NULL) RETURNS int

@@ -4,7 +4,7 @@ using System.Linq;
 using WelneVik.WorkShop.BusinessLayer;
 using Xunit;
 
-// SqlHelper keeps its connection in a static field, so the tests run one at a time.
+// The tests share one database and count its groups, so they run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace WelneVik.WorkShop.Tests
@@ -72,7 +72,7 @@ namespace WelneVik.WorkShop.Tests
             Assert.Equal(root.AutoId, info.ParentGroup);
             Assert.Equal(3, GroupProvider.Instance().Find().Count(g => g.AutoId >= root.AutoId && g.AutoId <= grandchild.AutoId));
 
-            // A child made a root again: the code sends ParentGroup 0.
+            // A child made a root again: ParentGroup 0 goes as NULL.
             GroupInfo moved = AddGroup(Unique("Moved"), root.AutoId);
             moved.ParentGroup = 0;
             moved.Name = moved.Name + "!";

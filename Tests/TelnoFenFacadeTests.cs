@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using TelnoFen.PhoneBook.BusinessLogicLayer;
 using TelnoFen.PhoneBook.Providers;
 using Xunit;
@@ -49,8 +50,17 @@ namespace TelnoFen.PhoneBook.Tests
             child.Name = child.Name + "!";
             Assert.True(Group.Modify(child));
             Assert.Equal(child.Name, Group.GetInfo(child.AutoId).Name);
+            // A root reads back with parent 0, and is modified as a root.
+            Assert.True(Group.Modify(Group.GetInfo(root.AutoId)));
+
+            // Callers on several threads at once: each gets its own providers and connection.
+            Parallel.For(0, 40, i => Assert.NotNull(DataAccessLayer.GroupProvider.Instance(Globals.Providers.SqlGroup)));
+            Parallel.For(0, 40, i => Assert.Contains(Group.Find(), g => g.AutoId == root.AutoId));
+
             Assert.True(Group.Delete(root.AutoId));
             Assert.Null(Group.GetInfo(child.AutoId));
+            // UpdateGroup answers NULL for a group that is gone.
+            Assert.False(Group.Modify(child));
         }
 
         [Fact]
@@ -79,6 +89,10 @@ namespace TelnoFen.PhoneBook.Tests
             PersonInfo modified = Person.GetInfo(person.AutoId);
             Assert.Equal("Alma", modified.FName);
             Assert.Equal(new[] { "0303" }, modified.Telephones.Select(t => t.Number));
+            // No telephones left: the stored ones go.
+            modified.Telephones = new PersonTelephoneInfo[0];
+            Assert.True(Person.Modify(modified));
+            Assert.Empty(Person.GetInfo(person.AutoId).Telephones);
             Assert.True(Person.Delete(person.AutoId));
             Assert.Null(Person.GetInfo(person.AutoId));
         }

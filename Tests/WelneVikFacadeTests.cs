@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using WelneVik.PhoneBook.BusinessLogicLayer;
 using WelneVik.PhoneBook.Providers;
 using Xunit;
@@ -33,6 +34,8 @@ namespace WelneVik.PhoneBook.Tests
             Assert.True(Group.Delete(root.AutoId));
             Assert.Equal(0, Group.GetInfo(child.AutoId).ParentGroup);
             Assert.True(Group.Delete(child.AutoId));
+            // Callers on several threads at once: each keeps its own connection.
+            Parallel.For(0, 40, i => Assert.False(Group.Delete(child.AutoId)));
         }
 
         [Fact]
@@ -71,6 +74,12 @@ namespace WelneVik.PhoneBook.Tests
             PersonInfo modified = Person.GetInfo(person.AutoId);
             Assert.Null(modified.EMail);
             Assert.Equal(new[] { "0707" }, modified.Telephones.Select(t => t.Number));
+            // No telephones left: the stored ones go.
+            modified.Telephones = new PersonTelephoneInfo[0];
+            Assert.True(Person.Modify(modified));
+            Assert.Empty(Person.GetInfo(person.AutoId).Telephones);
+            // What the provider tells of its data names no credentials.
+            Assert.DoesNotContain("Password", ((DataAccessLayer.PersonProvider)DataAccessLayer.InitPerson.Providers["SqlPerson"]).GetDataPerson());
             Assert.True(Person.Delete(person.AutoId));
             Assert.Null(Person.GetInfo(person.AutoId));
         }

@@ -34,11 +34,14 @@ namespace WelneVik.WorkShop.BusinessLayer
 
         public override bool Modify(GroupInfo _info)
         {
-            // ParentGroup is sent as-is here, so a root keeps 0 rather than DBNull, unlike Add.
+            object ParentGroup = _info.ParentGroup;
+            // A root's parent of zero or less is sent as DBNull, as in Add.
+            if (_info.ParentGroup <= 0) ParentGroup = DBNull.Value;
+
             int reValue = DataLayer.DataLayer.ExecStoredProc_Scalar("UpdateGroup"
                                                                     , new SqlParameter("@GroupId", _info.AutoId)
                                                                     , new SqlParameter("@Name", _info.Name)
-                                                                    , new SqlParameter("@ParentGroup", _info.ParentGroup)
+                                                                    , new SqlParameter("@ParentGroup", ParentGroup)
                                                                     );
             if (reValue <= 0) return false;
 

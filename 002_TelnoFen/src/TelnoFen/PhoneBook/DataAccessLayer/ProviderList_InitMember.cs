@@ -27,13 +27,9 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
     //configuration attributes etc.
     public abstract class InitMember<T>
     {
-        //The provider collection is used as a storage for concrete providers.
-        private static ProviderList providerCollection;
-
         /// <summary>
         /// Builds a new collection on every call, so every Instance call creates and initializes
-        /// fresh provider objects and rereads configuration. The static field keeps only the latest
-        /// one and is shared per T.
+        /// fresh provider objects and rereads configuration. Each call keeps its own collection.
         /// </summary>
         public static ProviderList Providers(string _providerSectionName)
         {
@@ -42,7 +38,7 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
 
             //Instantiate the providers.
             //Create a new provider collection.
-            providerCollection = new ProviderList();
+            ProviderList providerCollection = new ProviderList();
 
             //Call the InstantiateProviders method with Providers as parameter.
             ProvidersHelper.InstantiateProviders(section.Providers, providerCollection, typeof(T));

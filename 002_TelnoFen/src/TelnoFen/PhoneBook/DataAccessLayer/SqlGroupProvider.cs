@@ -80,17 +80,21 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
         }
         /// <summary>
         /// The scalar from UpdateGroup is written back into AutoId, so the procedure must return
-        /// the group id, not a row count, or the object's id changes. ParentGroup is sent as is, so
-        /// 0 is not turned into NULL here.
+        /// the group id, not a row count, or the object's id changes. A parent of 0 or less is sent
+        /// as SQL NULL, as in Add.
         /// </summary>
         public override bool Modify(GroupInfo _info)
         {
+            object _parentGroup = _info.ParentGroup;
+            if (_info.ParentGroup <= 0)
+                _parentGroup = DBNull.Value;
+
             string strSQLCmd = "UpdateGroup";
 
             SqlParameter[] sqlParams = new SqlParameter[]{
                     new SqlParameter("@GroupId",_info.AutoId),
                     new SqlParameter("@Name",_info.Name),
-                    new SqlParameter("@ParentGroup",_info.ParentGroup),
+                    new SqlParameter("@ParentGroup",_parentGroup),
                  };
 
             //number of affected records

@@ -11,12 +11,6 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
 
        public  SqlHelper(){}//construct
         
-       /// <summary>
-       /// Shared static field overwritten by every call, so it only points to the connection of the
-       /// latest call.
-       /// </summary>
-       public static SqlConnection cnn;
-
        public static string ConnectionString{
           get{
             // A missing "strcon" entry throws with a message naming it.
@@ -35,7 +29,7 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
        /// <returns></returns>
        public static IDataReader ExecStoredProc(string spName, params SqlParameter[] commandParameters)
        {
-            cnn = new SqlConnection(ConnectionString);
+            SqlConnection cnn = new SqlConnection(ConnectionString);
             IDataReader _reader;
 
             SqlCommand cmd = new SqlCommand(spName, cnn);
@@ -53,13 +47,21 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
             if (cnn.State == ConnectionState.Closed)
                 cnn.Open();
 
-            _reader =  cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            try
+            {
+                _reader =  cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                cnn.Close();//the reader never got the connection to close
+                throw;
+            }
             return _reader;
         }
 
         public static IDataReader ExecStoredProc(string spName)
         {
-            cnn = new SqlConnection(ConnectionString);
+            SqlConnection cnn = new SqlConnection(ConnectionString);
             
             IDataReader _reader;
             
@@ -68,7 +70,15 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
 
             if (cnn.State == ConnectionState.Closed)
                 cnn.Open();
-            _reader =  cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            try
+            {
+                _reader =  cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                cnn.Close();//the reader never got the connection to close
+                throw;
+            }
             return _reader;
         }
 
@@ -78,7 +88,7 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
         /// </summary>
         public static int ExecStoredProc_Scalar(string spName, params SqlParameter[] commandParameters)
         {
-            cnn = new SqlConnection(ConnectionString);
+            SqlConnection cnn = new SqlConnection(ConnectionString);
             SqlCommand cmd = new SqlCommand(spName, cnn);
             cmd.CommandType = CommandType.StoredProcedure;
 
@@ -97,7 +107,8 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
             int rownum;
             try
             {
-                rownum = System.Convert.ToInt32(cmd.ExecuteScalar());
+                object _scalar = cmd.ExecuteScalar();
+                rownum = _scalar == System.DBNull.Value ? 0 : System.Convert.ToInt32(_scalar);
             }
             finally
             {

@@ -133,7 +133,8 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
             #endregion
 
             //Which person's telephone to add and it is not modify or anything else
-            AddPersonTelephones(AffectedRecords, _info.Telephones);
+            if (!AddPersonTelephones(AffectedRecords, _info.Telephones))
+                return false;
 
             //Sync the AutoId record
             _info.AutoId = AffectedRecords;
@@ -175,7 +176,8 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
                 return false;
 
             //new telephones for the person
-            AddPersonTelephones(_info.AutoId, _info.Telephones);
+            if (!AddPersonTelephones(_info.AutoId, _info.Telephones))
+                return false;
 
             //Synchronization
             _info.AutoId = AffectedRecords;
@@ -419,13 +421,13 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
         private bool AddPersonTelephones(int _PersonId, PersonTelephoneInfo[] _Infos)
         {
             if (null == _Infos)
-                return false;
-
-            if (_Infos.Length == 0)
-                return false;
+                return true;//nothing to change
 
             //If the guy hadn't deleted before we should proceed deletion now
             DeletePersonTelephones(_PersonId);
+
+            if (_Infos.Length == 0)
+                return true;
 
             foreach (PersonTelephoneInfo _info in _Infos)
             {

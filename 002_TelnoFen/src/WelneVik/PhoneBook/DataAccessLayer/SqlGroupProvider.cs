@@ -65,6 +65,11 @@ namespace WelneVik.PhoneBook.DataAccessLayer
 
         public override bool Modify(GroupInfo _info)
         {
+            Object ParentGroup = _info.ParentGroup;
+
+            if (_info.ParentGroup <= 0)
+                ParentGroup = DBNull.Value;
+
             // Build the SQL query
             String sqlQuery = "";
 
@@ -74,7 +79,7 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             SqlParameter[] param = {
                           new SqlParameter("@GroupId", _info.AutoId),
                           new SqlParameter("@Name", _info.Name),
-                          new SqlParameter("@ParentGroup", _info.ParentGroup)
+                          new SqlParameter("@ParentGroup", ParentGroup)
                     };
 
             int _ret = SqlHelper.ExecStoredProc_Scalar(sqlQuery, param);

@@ -8,8 +8,6 @@ namespace WelneVik.PhoneBook.DataAccessLayer
 {
     public class SqlHelper
     {
-        public static SqlConnection cnn;
-
         public SqlHelper()
         {
         }
@@ -31,7 +29,7 @@ namespace WelneVik.PhoneBook.DataAccessLayer
 
         public static IDataReader ExecStoredProc(string spName, params SqlParameter[] commandParameters)
         {
-            cnn = new SqlConnection(ConnectionString);
+            SqlConnection cnn = new SqlConnection(ConnectionString);
             IDataReader rdr;
 
             SqlCommand cmd = new SqlCommand(spName, cnn);
@@ -50,13 +48,22 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             if (cnn.State == ConnectionState.Closed)
                 cnn.Open();
 
-            rdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            try
+            {
+                rdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                // the reader never got the connection to close
+                cnn.Close();
+                throw;
+            }
             return rdr;
         }
 
         public static IDataReader ExecStoredProc(string spName)
         {
-            cnn = new SqlConnection(ConnectionString);
+            SqlConnection cnn = new SqlConnection(ConnectionString);
             IDataReader rdr;
 
             SqlCommand cmd = new SqlCommand(spName, cnn);
@@ -65,13 +72,22 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             if (cnn.State == ConnectionState.Closed)
                 cnn.Open();
 
-            rdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            try
+            {
+                rdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                // the reader never got the connection to close
+                cnn.Close();
+                throw;
+            }
             return rdr;
         }
 
         public static int ExecStoredProc_Scalar(string spName, params SqlParameter[] commandParameters)
         {
-            cnn = new SqlConnection(ConnectionString);
+            SqlConnection cnn = new SqlConnection(ConnectionString);
 
             SqlCommand cmd = new SqlCommand(spName, cnn);
             cmd.CommandType = CommandType.StoredProcedure;
@@ -89,8 +105,17 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             if (cnn.State == ConnectionState.Closed)
                 cnn.Open();
 
-            int result = Convert.ToInt32(cmd.ExecuteScalar());
-            cnn.Close();
+            int result;
+            try
+            {
+                // a NULL result counts as 0
+                object scalar = cmd.ExecuteScalar();
+                result = (scalar == DBNull.Value ? 0 : Convert.ToInt32(scalar));
+            }
+            finally
+            {
+                cnn.Close();
+            }
             return result;
         }
 

@@ -38,7 +38,8 @@ namespace WelneVik.PhoneBook.DataAccessLayer
 
         public override string GetDataPerson()
         {
-            return "SQL Data for person<br> " + connectionString;
+            // the server only: the connection string holds the credentials
+            return "SQL Data for person<br> " + new SqlConnectionStringBuilder(connectionString).DataSource;
         }
 
         public override PersonInfo GetInfo(int _PersonId)
@@ -113,7 +114,8 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             if (_ret <= 0)
                 return false;
 
-            AddPersonTelephones(_ret, _info.Telephones);
+            if (!AddPersonTelephones(_ret, _info.Telephones))
+                return false;
 
             _info.AutoId = _ret;
 
@@ -154,7 +156,8 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             if (_ret <= 0)
                 return false;
 
-            AddPersonTelephones(_info.AutoId, _info.Telephones);
+            if (!AddPersonTelephones(_info.AutoId, _info.Telephones))
+                return false;
 
             _info.AutoId = _ret;
 
@@ -372,13 +375,14 @@ namespace WelneVik.PhoneBook.DataAccessLayer
 
         private bool AddPersonTelephones(int _PersonId, PersonTelephoneInfo[] _Infos)
         {
+            // null leaves the stored telephones as they are
             if (null == _Infos)
-                return false;
-
-            if (_Infos.Length == 0)
-                return false;
+                return true;
 
             DeletePersonTelephones(_PersonId);
+
+            if (_Infos.Length == 0)
+                return true;
 
             foreach (PersonTelephoneInfo _info in _Infos)
             {
