@@ -141,20 +141,26 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
 
             IDataReader _reader = SqlHelper.ExecStoredProc("WelneViks");
 
-            while (_reader.Read())
+            try
             {
-                _info = new GroupInfo();
-                _info.AutoId = _reader.GetInt32(0);
-                _info.Name = _reader.GetString(1);
-                // Column order must be id, name, parent; GetInt32 and GetString throw on a type
-                // mismatch or NULL in the first two.
-                _info.ParentGroup = _reader.GetValue(2) == DBNull.Value ? 0 : _reader.GetInt32(2);
+                while (_reader.Read())
+                {
+                    _info = new GroupInfo();
+                    _info.AutoId = _reader.GetInt32(0);
+                    _info.Name = _reader.GetString(1);
+                    // Column order must be id, name, parent; GetInt32 and GetString throw on a type
+                    // mismatch or NULL in the first two.
+                    _info.ParentGroup = _reader.GetValue(2) == DBNull.Value ? 0 : _reader.GetInt32(2);
 
-                _groups.Add(_info);
+                    _groups.Add(_info);
+                }
             }
-            // Closing the reader also closes its connection, because SqlHelper opens it with
-            // CommandBehavior.CloseConnection. An exception inside the loop skips this.
-            _reader.Close();
+            finally
+            {
+                // Closing the reader also closes its connection, because SqlHelper opens it with
+                // CommandBehavior.CloseConnection.
+                _reader.Close();
+            }
 
             return _groups.ToArray();
         }
@@ -171,16 +177,22 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
 
             IDataReader _reader = SqlHelper.ExecStoredProc("GetRoots");
 
-            while (_reader.Read())
+            try
             {
-                _info = new GroupInfo();
-                _info.AutoId = _reader.GetInt32(0);
-                _info.Name = _reader.GetString(1);
-                _info.ParentGroup = _reader.GetValue(2) == DBNull.Value ? 0 : _reader.GetInt32(2);
+                while (_reader.Read())
+                {
+                    _info = new GroupInfo();
+                    _info.AutoId = _reader.GetInt32(0);
+                    _info.Name = _reader.GetString(1);
+                    _info.ParentGroup = _reader.GetValue(2) == DBNull.Value ? 0 : _reader.GetInt32(2);
 
-                _groups.Add(_info);
+                    _groups.Add(_info);
+                }
             }
-            _reader.Close();
+            finally
+            {
+                _reader.Close();
+            }
 
             return _groups.ToArray();
         }
@@ -203,15 +215,20 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
 
             // If several rows come back, the last one wins; no row leaves the result null. The id
             // comes from the argument, not column 0.
-            while (_reader.Read())
+            try
             {
-                _info = new GroupInfo();
-                _info.AutoId = _GroupId;
-                _info.Name = _reader.GetString(1);
-                _info.ParentGroup = _reader.GetValue(2) == DBNull.Value ? 0 : _reader.GetInt32(2);
+                while (_reader.Read())
+                {
+                    _info = new GroupInfo();
+                    _info.AutoId = _GroupId;
+                    _info.Name = _reader.GetString(1);
+                    _info.ParentGroup = _reader.GetValue(2) == DBNull.Value ? 0 : _reader.GetInt32(2);
+                }
             }
-
-            _reader.Close();
+            finally
+            {
+                _reader.Close();
+            }
             return _info;
         }
         /// <summary>
@@ -229,15 +246,21 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
             //Execute command stored prog.
             IDataReader _reader = SqlHelper.ExecStoredProc(strSQLCmd, sqlParams);
 
-            while (_reader.Read())
+            try
             {
-                _info = new GroupInfo();
-                _info.AutoId = _reader.GetInt32(0);
-                _info.Name = _reader.GetString(1);
-                _info.ParentGroup = _reader.GetValue(2) == DBNull.Value ? 0 : _reader.GetInt32(2);
-                _groups.Add(_info);
+                while (_reader.Read())
+                {
+                    _info = new GroupInfo();
+                    _info.AutoId = _reader.GetInt32(0);
+                    _info.Name = _reader.GetString(1);
+                    _info.ParentGroup = _reader.GetValue(2) == DBNull.Value ? 0 : _reader.GetInt32(2);
+                    _groups.Add(_info);
+                }
             }
-            _reader.Close();
+            finally
+            {
+                _reader.Close();
+            }
             return _groups.ToArray();
         }
         #endregion

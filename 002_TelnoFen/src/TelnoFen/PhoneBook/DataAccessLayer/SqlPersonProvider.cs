@@ -69,35 +69,40 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
 
             // Only the last row survives if more than one is returned. Nullable text columns
             // become null here, while Find turns them into empty strings.
-            while (_reader.Read())
+            try
             {
-                _info = new PersonInfo();
-                _info.AutoId = _PersonId;
-                _info.FName = _reader.GetString(1);
-                _info.LName = _reader.GetString(2);
-                _info.JobTitle = _reader.GetValue(3) != DBNull.Value ? _reader.GetString(3) : null;
-                _info.BirthDate = _reader.GetDateTime(4);
-                _info.Address = _reader.GetValue(5) != DBNull.Value ? _reader.GetString(5) : null;
-                _info.EMail = _reader.GetValue(6) != DBNull.Value ? _reader.GetString(6) : null;
-                _info.Note = _reader.GetValue(7) != DBNull.Value ? _reader.GetString(7) : null;
-                // The image column is read as a raw byte array.
-                _info.Image = _reader.GetValue(8) != DBNull.Value ? (byte[])_reader.GetValue(8) : null;
-                _info.CreatedDate = _reader.GetDateTime(9);
-                _info.LastModifiedDate = _reader.GetDateTime(10);
+                while (_reader.Read())
+                {
+                    _info = new PersonInfo();
+                    _info.AutoId = _PersonId;
+                    _info.FName = _reader.GetString(1);
+                    _info.LName = _reader.GetString(2);
+                    _info.JobTitle = _reader.GetValue(3) != DBNull.Value ? _reader.GetString(3) : null;
+                    _info.BirthDate = _reader.GetDateTime(4);
+                    _info.Address = _reader.GetValue(5) != DBNull.Value ? _reader.GetString(5) : null;
+                    _info.EMail = _reader.GetValue(6) != DBNull.Value ? _reader.GetString(6) : null;
+                    _info.Note = _reader.GetValue(7) != DBNull.Value ? _reader.GetString(7) : null;
+                    // The image column is read as a raw byte array.
+                    _info.Image = _reader.GetValue(8) != DBNull.Value ? (byte[])_reader.GetValue(8) : null;
+                    _info.CreatedDate = _reader.GetDateTime(9);
+                    _info.LastModifiedDate = _reader.GetDateTime(10);
 
-                // Columns 11 to 13 carry the person's group, joined in the same row.
-                _groupInfo = new GroupInfo();
-                _groupInfo.AutoId = _reader.GetInt32(11);
-                _groupInfo.Name = _reader.GetString(12);
-                _groupInfo.ParentGroup = _reader.GetValue(13) == DBNull.Value ? 0 : _reader.GetInt32(13);
+                    // Columns 11 to 13 carry the person's group, joined in the same row.
+                    _groupInfo = new GroupInfo();
+                    _groupInfo.AutoId = _reader.GetInt32(11);
+                    _groupInfo.Name = _reader.GetString(12);
+                    _groupInfo.ParentGroup = _reader.GetValue(13) == DBNull.Value ? 0 : _reader.GetInt32(13);
 
-                _info.Group = _groupInfo;
-                // Opens a second connection for the telephones while this reader's connection is
-                // still open.
-                _info.Telephones = GetPersonTelephones(_PersonId);
+                    _info.Group = _groupInfo;
+                    // Opens a second connection for the telephones while this reader's connection is
+                    // still open.
+                    _info.Telephones = GetPersonTelephones(_PersonId);
+                }
             }
-
-            _reader.Close();
+            finally
+            {
+                _reader.Close();
+            }
             #endregion
 
             return _info;
@@ -258,61 +263,67 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
             PersonInfo _last = null;
 
             //Get the first resultset and check if it's end of resultset
-            while (_reader.Read())
+            try
             {
-                #region main body of the procedure
-                // Rows come one per telephone, so a person spans several adjacent rows and a new
-                // person starts when the id changes. This relies on GetPersons returning one
-                // person's rows together; otherwise the same person appears more than once.
-                if (_id != _reader.GetInt32(0))
+                while (_reader.Read())
                 {
-                    // _id is 0 only before the first row, so the first person is not flushed
-                    // empty. Ids must be positive for this to work.
-                    if (_id > 0)
+                    #region main body of the procedure
+                    // Rows come one per telephone, so a person spans several adjacent rows and a new
+                    // person starts when the id changes. This relies on GetPersons returning one
+                    // person's rows together; otherwise the same person appears more than once.
+                    if (_id != _reader.GetInt32(0))
                     {
-                        _last.Telephones = _teles == null ? null : _teles.ToArray();
-                        _list.Add(_last);
+                        // _id is 0 only before the first row, so the first person is not flushed
+                        // empty. Ids must be positive for this to work.
+                        if (_id > 0)
+                        {
+                            _last.Telephones = _teles == null ? null : _teles.ToArray();
+                            _list.Add(_last);
+                        }
+
+                        _last = new PersonInfo();
+                        _teles = new List<PersonTelephoneInfo>();
+                        _last.AutoId = _reader.GetInt32(0);
+                        _last.FName = _reader.GetString(1);
+                        _last.LName = _reader.GetString(2);
+                        // Nullable text becomes "" here, unlike GetInfo, which keeps null.
+                        _last.JobTitle = DBNull.Value != _reader.GetValue(3) ? _reader.GetString(3) : "";
+                        _last.BirthDate = _reader.GetDateTime(4);
+                        _last.EMail = DBNull.Value != _reader.GetValue(5) ? _reader.GetString(5) : "";
+                        _info = new GroupInfo();
+                        _info.AutoId = _reader.GetInt32(6);
+                        _info.Name = _reader.GetString(7);
+                        _info.ParentGroup = _reader.GetValue(8) == DBNull.Value ? 0 : _reader.GetInt32(8);
+                        _last.Group = _info;
                     }
 
-                    _last = new PersonInfo();
-                    _teles = new List<PersonTelephoneInfo>();
-                    _last.AutoId = _reader.GetInt32(0);
-                    _last.FName = _reader.GetString(1);
-                    _last.LName = _reader.GetString(2);
-                    // Nullable text becomes "" here, unlike GetInfo, which keeps null.
-                    _last.JobTitle = DBNull.Value != _reader.GetValue(3) ? _reader.GetString(3) : "";
-                    _last.BirthDate = _reader.GetDateTime(4);
-                    _last.EMail = DBNull.Value != _reader.GetValue(5) ? _reader.GetString(5) : "";
-                    _info = new GroupInfo();
-                    _info.AutoId = _reader.GetInt32(6);
-                    _info.Name = _reader.GetString(7);
-                    _info.ParentGroup = _reader.GetValue(8) == DBNull.Value ? 0 : _reader.GetInt32(8);
-                    _last.Group = _info;
+                    // Every row adds a telephone, so a person with no phone (from an outer join) gets
+                    // one entry with an empty number and type 0.
+                    _tele = new PersonTelephoneInfo();
+                    _tele.PersonId = _last.AutoId;
+                    _tele.Number = DBNull.Value != _reader.GetValue(9) ? _reader.GetString(9) : "";
+                    _tele.WorkExt = _reader.GetValue(11) == DBNull.Value ? 0 : _reader.GetInt32(11);
+                    _tele.TelephoneType = (Globals.TelephoneTypes)(DBNull.Value != _reader.GetValue(10) ? _reader.GetInt32(10) : 0);
+                    _teles.Add(_tele);
+
+                    // Reading column 0 as the current id; the order of columns 10 and 11 (type,
+                    // extension) differs from the indices read in GetPersonTelephones.
+                    _id = _last.AutoId;
+                    #endregion
                 }
 
-                // Every row adds a telephone, so a person with no phone (from an outer join) gets
-                // one entry with an empty number and type 0.
-                _tele = new PersonTelephoneInfo();
-                _tele.PersonId = _last.AutoId;
-                _tele.Number = DBNull.Value != _reader.GetValue(9) ? _reader.GetString(9) : "";
-                _tele.WorkExt = _reader.GetValue(11) == DBNull.Value ? 0 : _reader.GetInt32(11);
-                _tele.TelephoneType = (Globals.TelephoneTypes)(DBNull.Value != _reader.GetValue(10) ? _reader.GetInt32(10) : 0);
-                _teles.Add(_tele);
-
-                // Reading column 0 as the current id; the order of columns 10 and 11 (type,
-                // extension) differs from the indices read in GetPersonTelephones.
-                _id = _last.AutoId;
-                #endregion
+                //lets put telephones and the last person into collection
+                if (_id > 0)//this means that at least made collection but should be put into list collevtion
+                //Not neccessary to make colection if it's empty list!
+                {
+                    _last.Telephones = _teles == null ? null : _teles.ToArray();
+                    _list.Add(_last);
+                }
             }
-
-            //lets put telephones and the last person into collection
-            if (_id > 0)//this means that at least made collection but should be put into list collevtion
-            //Not neccessary to make colection if it's empty list!
+            finally
             {
-                _last.Telephones = _teles == null ? null : _teles.ToArray();
-                _list.Add(_last);
+                _reader.Close();
             }
-            _reader.Close();
             return _list == null ? null : _list.ToArray();
         }
 
@@ -390,19 +401,25 @@ namespace TelnoFen.PhoneBook.DataAccessLayer
                  };
             IDataReader _reader = SqlHelper.ExecStoredProc(strSQLCmd, sqlParams);
 
-            while (_reader.Read())
+            try
             {
-                _info = new PersonTelephoneInfo();
-                _info.PersonId = PersonId;
-                _info.Number = DBNull.Value != _reader.GetValue(2) ? _reader.GetString(2) : "";
-                _info.WorkExt = _reader.GetValue(4) == DBNull.Value ? 0 : _reader.GetInt32(4);
-                _info.TelephoneType = (Globals.TelephoneTypes)(DBNull.Value != _reader.GetValue(3) ? _reader.GetInt32(3) : 0);
-                _info.CreatedDate = _reader.GetDateTime(5);
-                _info.LastModifiedDate = _reader.GetDateTime(6);
+                while (_reader.Read())
+                {
+                    _info = new PersonTelephoneInfo();
+                    _info.PersonId = PersonId;
+                    _info.Number = DBNull.Value != _reader.GetValue(2) ? _reader.GetString(2) : "";
+                    _info.WorkExt = _reader.GetValue(4) == DBNull.Value ? 0 : _reader.GetInt32(4);
+                    _info.TelephoneType = (Globals.TelephoneTypes)(DBNull.Value != _reader.GetValue(3) ? _reader.GetInt32(3) : 0);
+                    _info.CreatedDate = _reader.GetDateTime(5);
+                    _info.LastModifiedDate = _reader.GetDateTime(6);
 
-                _list.Add(_info);
+                    _list.Add(_info);
+                }
             }
-            _reader.Close();
+            finally
+            {
+                _reader.Close();
+            }
 
             return _list.ToArray();
 

@@ -124,20 +124,25 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             List<GroupInfo> _Groupinfo = new List<GroupInfo>();
 
             // loop through the result one construct the result objects
-            while (dr.Read())
+            try
             {
-                Groupinfo = new GroupInfo();
+                while (dr.Read())
+                {
+                    Groupinfo = new GroupInfo();
 
-                Groupinfo.AutoId = dr.GetInt32(0);
-                Groupinfo.Name = dr.GetString(1);
-                Groupinfo.ParentGroup = (dr.GetValue(2) == DBNull.Value ? 0 : dr.GetInt32(2));
+                    Groupinfo.AutoId = dr.GetInt32(0);
+                    Groupinfo.Name = dr.GetString(1);
+                    Groupinfo.ParentGroup = (dr.GetValue(2) == DBNull.Value ? 0 : dr.GetInt32(2));
 
-                _Groupinfo.Add(Groupinfo);
+                    _Groupinfo.Add(Groupinfo);
 
+                }
             }
-
-            // close the data reader
-            dr.Close();
+            finally
+            {
+                // close the data reader
+                dr.Close();
+            }
 
             // return as a array of objects
             return _Groupinfo.ToArray();
@@ -154,20 +159,25 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             List<GroupInfo> _Groupinfo = new List<GroupInfo>();
 
             // loop through the result one construct the result objects
-            while (dr.Read())
+            try
             {
-                Groupinfo = new GroupInfo();
+                while (dr.Read())
+                {
+                    Groupinfo = new GroupInfo();
 
-                Groupinfo.AutoId = dr.GetInt32(0);
-                Groupinfo.Name = dr.GetString(1);
-                Groupinfo.ParentGroup = (dr.GetValue(2) == DBNull.Value ? 0 : dr.GetInt32(2));
+                    Groupinfo.AutoId = dr.GetInt32(0);
+                    Groupinfo.Name = dr.GetString(1);
+                    Groupinfo.ParentGroup = (dr.GetValue(2) == DBNull.Value ? 0 : dr.GetInt32(2));
 
-                _Groupinfo.Add(Groupinfo);
+                    _Groupinfo.Add(Groupinfo);
 
+                }
             }
-
-            // close the data reader
-            dr.Close();
+            finally
+            {
+                // close the data reader
+                dr.Close();
+            }
 
             // return as a array of objects
             return _Groupinfo.ToArray();
@@ -186,17 +196,22 @@ namespace WelneVik.PhoneBook.DataAccessLayer
                 );
 
             // retrieve the data from the database
-            while (dr.Read())
+            try
             {
-                Groupinfo = new GroupInfo();
+                while (dr.Read())
+                {
+                    Groupinfo = new GroupInfo();
 
-                Groupinfo.AutoId = _GroupId;
-                Groupinfo.Name = dr.GetString(1);
-                Groupinfo.ParentGroup = (dr.GetValue(2) == DBNull.Value ? 0 : dr.GetInt32(2));
+                    Groupinfo.AutoId = _GroupId;
+                    Groupinfo.Name = dr.GetString(1);
+                    Groupinfo.ParentGroup = (dr.GetValue(2) == DBNull.Value ? 0 : dr.GetInt32(2));
+                }
             }
-
-            // close the data reader
-            dr.Close();
+            finally
+            {
+                // close the data reader
+                dr.Close();
+            }
 
             // return the result set
             return Groupinfo;
@@ -212,20 +227,25 @@ namespace WelneVik.PhoneBook.DataAccessLayer
                 new SqlParameter("@AutoId", _GroupId)
                 );
 
-            while (dr.Read())
+            try
             {
-                _Group = new GroupInfo();
+                while (dr.Read())
+                {
+                    _Group = new GroupInfo();
 
-                _Group.AutoId = dr.GetInt32(0);
-                _Group.Name = dr.GetString(1);
-                _Group.ParentGroup = (dr.GetValue(2) == DBNull.Value ? 0 : dr.GetInt32(2));
+                    _Group.AutoId = dr.GetInt32(0);
+                    _Group.Name = dr.GetString(1);
+                    _Group.ParentGroup = (dr.GetValue(2) == DBNull.Value ? 0 : dr.GetInt32(2));
 
-                _Groupinfo.Add(_Group);
+                    _Groupinfo.Add(_Group);
 
+                }
             }
-
-            // close the data reader
-            dr.Close();
+            finally
+            {
+                // close the data reader
+                dr.Close();
+            }
 
             // return as a array of objects
             return _Groupinfo.ToArray();

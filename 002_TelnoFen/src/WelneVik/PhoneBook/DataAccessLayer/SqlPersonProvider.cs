@@ -51,36 +51,41 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             IDataReader dr = SqlHelper.ExecStoredProc("GetPersonInfo", new SqlParameter("@AutoId", _PersonId));
 
             // retrieve the data from the database
-            while (dr.Read())
+            try
             {
-                Personinfo = new PersonInfo();
+                while (dr.Read())
+                {
+                    Personinfo = new PersonInfo();
 
-                Personinfo.AutoId = _PersonId;
-                Personinfo.FName = dr.GetString(1);
-                Personinfo.LName = dr.GetString(2);
-                Personinfo.JobTitle = (dr.GetValue(3) != DBNull.Value ? dr.GetString(3) : null);
-                Personinfo.BirthDate = dr.GetDateTime(4);
-                Personinfo.Address = (dr.GetValue(5) != DBNull.Value ? dr.GetString(5) : null);
-                Personinfo.EMail = (dr.GetValue(6) != DBNull.Value ? dr.GetString(6) : null);
-                Personinfo.Note = (dr.GetValue(7) != DBNull.Value ? dr.GetString(7) : null);
-                Personinfo.Image = (dr.GetValue(8) != DBNull.Value ? (byte[])dr.GetValue(8) : null);
-                Personinfo.CreatedDate = dr.GetDateTime(9);
-                Personinfo.LastModifiedDate = dr.GetDateTime(10);
+                    Personinfo.AutoId = _PersonId;
+                    Personinfo.FName = dr.GetString(1);
+                    Personinfo.LName = dr.GetString(2);
+                    Personinfo.JobTitle = (dr.GetValue(3) != DBNull.Value ? dr.GetString(3) : null);
+                    Personinfo.BirthDate = dr.GetDateTime(4);
+                    Personinfo.Address = (dr.GetValue(5) != DBNull.Value ? dr.GetString(5) : null);
+                    Personinfo.EMail = (dr.GetValue(6) != DBNull.Value ? dr.GetString(6) : null);
+                    Personinfo.Note = (dr.GetValue(7) != DBNull.Value ? dr.GetString(7) : null);
+                    Personinfo.Image = (dr.GetValue(8) != DBNull.Value ? (byte[])dr.GetValue(8) : null);
+                    Personinfo.CreatedDate = dr.GetDateTime(9);
+                    Personinfo.LastModifiedDate = dr.GetDateTime(10);
 
-                //#################### Group Part ####################
-                Group = new GroupInfo();
+                    //#################### Group Part ####################
+                    Group = new GroupInfo();
 
-                Group.AutoId = dr.GetInt32(11);
-                Group.Name = dr.GetString(12);
-                Group.ParentGroup = (dr.GetValue(13) == DBNull.Value ? 0 : dr.GetInt32(13));
+                    Group.AutoId = dr.GetInt32(11);
+                    Group.Name = dr.GetString(12);
+                    Group.ParentGroup = (dr.GetValue(13) == DBNull.Value ? 0 : dr.GetInt32(13));
 
-                Personinfo.Group = Group;
-                Personinfo.Telephones = GetPersonTelephones(_PersonId);
-                //#################### Group Part ####################
+                    Personinfo.Group = Group;
+                    Personinfo.Telephones = GetPersonTelephones(_PersonId);
+                    //#################### Group Part ####################
+                }
             }
-
-            // close the data reader
-            dr.Close();
+            finally
+            {
+                // close the data reader
+                dr.Close();
+            }
 
             // return the result set
             return Personinfo;
@@ -232,58 +237,63 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             PersonInfo _PersonInfo = null;
 
             // loop through the result one construct the result objects
-            while (dr.Read())
+            try
             {
-                if (_PersonId1 != dr.GetInt32(0))
+                while (dr.Read())
                 {
-                    if (_PersonId1 > 0)
+                    if (_PersonId1 != dr.GetInt32(0))
                     {
-                        _PersonInfo.Telephones = (null == _telephones ? null : _telephones.ToArray());
-                        _PersonInfos.Add(_PersonInfo);
+                        if (_PersonId1 > 0)
+                        {
+                            _PersonInfo.Telephones = (null == _telephones ? null : _telephones.ToArray());
+                            _PersonInfos.Add(_PersonInfo);
+                        }
+
+                        _PersonInfo = new PersonInfo();
+                        _telephones = new List<PersonTelephoneInfo>();
+
+                        // Mapping PersonInfo Properties
+                        _PersonInfo.AutoId = dr.GetInt32(0);
+                        _PersonInfo.FName = dr.GetString(1);
+                        _PersonInfo.LName = dr.GetString(2);
+                        _PersonInfo.JobTitle = (DBNull.Value != dr.GetValue(3) ? dr.GetString(3) : "");
+                        _PersonInfo.BirthDate = dr.GetDateTime(4);
+                        _PersonInfo.EMail = (DBNull.Value != dr.GetValue(5) ? dr.GetString(5) : "");
+
+                        // Mapping GroupInfo Properties
+                        _group = new GroupInfo();
+
+                        _group.AutoId = dr.GetInt32(6);
+                        _group.Name = dr.GetString(7);
+                        _group.ParentGroup = (dr.GetValue(8) == DBNull.Value ? 0 : dr.GetInt32(8));
+
+                        _PersonInfo.Group = _group;
                     }
 
-                    _PersonInfo = new PersonInfo();
-                    _telephones = new List<PersonTelephoneInfo>();
 
-                    // Mapping PersonInfo Properties
-                    _PersonInfo.AutoId = dr.GetInt32(0);
-                    _PersonInfo.FName = dr.GetString(1);
-                    _PersonInfo.LName = dr.GetString(2);
-                    _PersonInfo.JobTitle = (DBNull.Value != dr.GetValue(3) ? dr.GetString(3) : "");
-                    _PersonInfo.BirthDate = dr.GetDateTime(4);
-                    _PersonInfo.EMail = (DBNull.Value != dr.GetValue(5) ? dr.GetString(5) : "");
+                    // Mapping PersonTelephoneInfo Properties
+                    PersonTelephoneInfo _telephone = new PersonTelephoneInfo();
 
-                    // Mapping GroupInfo Properties
-                    _group = new GroupInfo();
+                    _telephone.PersonId = _PersonInfo.AutoId;
+                    _telephone.Number = (DBNull.Value != dr.GetValue(9) ? dr.GetString(9) : "");
+                    _telephone.WorkExt = (dr.GetValue(11) == DBNull.Value ? 0 : dr.GetInt32(11));
+                    _telephone.TelephoneType = (Globals.TelephoneTypes)(DBNull.Value != dr.GetValue(10) ? dr.GetInt32(10) : 0);
 
-                    _group.AutoId = dr.GetInt32(6);
-                    _group.Name = dr.GetString(7);
-                    _group.ParentGroup = (dr.GetValue(8) == DBNull.Value ? 0 : dr.GetInt32(8));
+                    _telephones.Add(_telephone);
 
-                    _PersonInfo.Group = _group;
+                    _PersonId1 = _PersonInfo.AutoId;
                 }
-
-
-                // Mapping PersonTelephoneInfo Properties
-                PersonTelephoneInfo _telephone = new PersonTelephoneInfo();
-
-                _telephone.PersonId = _PersonInfo.AutoId;
-                _telephone.Number = (DBNull.Value != dr.GetValue(9) ? dr.GetString(9) : "");
-                _telephone.WorkExt = (dr.GetValue(11) == DBNull.Value ? 0 : dr.GetInt32(11));
-                _telephone.TelephoneType = (Globals.TelephoneTypes)(DBNull.Value != dr.GetValue(10) ? dr.GetInt32(10) : 0);
-
-                _telephones.Add(_telephone);
-
-                _PersonId1 = _PersonInfo.AutoId;
+                if (_PersonId1 > 0)
+                {
+                    _PersonInfo.Telephones = (null == _telephones ? null : _telephones.ToArray());
+                    _PersonInfos.Add(_PersonInfo);
+                }
             }
-            if (_PersonId1 > 0)
+            finally
             {
-                _PersonInfo.Telephones = (null == _telephones ? null : _telephones.ToArray());
-                _PersonInfos.Add(_PersonInfo);
+                // close the data reader
+                dr.Close();
             }
-
-            // close the data reader
-            dr.Close();
 
             // return as a array of objects
             return (_PersonInfos == null ? null : _PersonInfos.ToArray());
@@ -352,22 +362,27 @@ namespace WelneVik.PhoneBook.DataAccessLayer
                 );
 
             // retrieve the data from the database
-            while (dr.Read())
+            try
             {
-                _telephone = new PersonTelephoneInfo();
+                while (dr.Read())
+                {
+                    _telephone = new PersonTelephoneInfo();
 
-                _telephone.PersonId = PersonId;
-                _telephone.Number = (DBNull.Value != dr.GetValue(2) ? dr.GetString(2) : "");
-                _telephone.WorkExt = (dr.GetValue(4) == DBNull.Value ? 0 : dr.GetInt32(4));
-                _telephone.TelephoneType = (Globals.TelephoneTypes)(DBNull.Value != dr.GetValue(3) ? dr.GetInt32(3) : 0);
-                _telephone.CreatedDate = (dr.GetDateTime(5));
-                _telephone.LastModifiedDate = (dr.GetDateTime(6));
+                    _telephone.PersonId = PersonId;
+                    _telephone.Number = (DBNull.Value != dr.GetValue(2) ? dr.GetString(2) : "");
+                    _telephone.WorkExt = (dr.GetValue(4) == DBNull.Value ? 0 : dr.GetInt32(4));
+                    _telephone.TelephoneType = (Globals.TelephoneTypes)(DBNull.Value != dr.GetValue(3) ? dr.GetInt32(3) : 0);
+                    _telephone.CreatedDate = (dr.GetDateTime(5));
+                    _telephone.LastModifiedDate = (dr.GetDateTime(6));
 
-                _infos.Add(_telephone);
+                    _infos.Add(_telephone);
+                }
             }
-
-            // close the data reader
-            dr.Close();
+            finally
+            {
+                // close the data reader
+                dr.Close();
+            }
 
             // return the result array of PersonTelephoneInfo info
             return _infos.ToArray();
