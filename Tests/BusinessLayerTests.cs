@@ -123,6 +123,10 @@ namespace WelneVik.WorkShop.Tests
             Assert.Null(modified.Image);
             Assert.Equal(new DateTime(1982, 12, 31), modified.BirthDate);
             Assert.Equal(new[] { "333" }, modified.Telephones.Select(t => t.Number));
+            // No telephones left: the stored ones go.
+            modified.Telephones = new PersonTelephoneInfo[0];
+            Assert.True(PersonProvider.Instance().Modify(modified));
+            Assert.Empty(PersonProvider.Instance().GetInfo(person.AutoId).Telephones);
 
             Assert.True(PersonProvider.Instance().Delete(person.AutoId));
             Assert.Null(PersonProvider.Instance().GetInfo(person.AutoId));

@@ -46,13 +46,13 @@ namespace WelneVik.WorkShop.BusinessLayer
 
         private bool AddPersonTelephones(int _PersonId, PersonTelephoneInfo[] _Infos)
         {
-            // An empty or null array leaves the stored numbers untouched and returns false.
-            if (null == _Infos) return false;
-            if (_Infos.Length == 0) return false;
+            // A null array leaves the stored numbers untouched; an empty one removes them.
+            if (null == _Infos) return true;
 
             // Old numbers are removed first, so the call replaces the whole set. A failure partway
             // leaves only the numbers added before it.
             DeletePersonTelephones(_PersonId);
+            if (_Infos.Length == 0) return true;
 
             foreach (PersonTelephoneInfo Tele_Info in _Infos)
             {
@@ -147,7 +147,7 @@ namespace WelneVik.WorkShop.BusinessLayer
             if (reValue <= 0) return false;
 
             // add telephones
-            AddPersonTelephones(reValue, _info.Telephones);
+            if (!AddPersonTelephones(reValue, _info.Telephones)) return false;
 
             // Set only after the phones are saved, so those calls use reValue directly.
             _info.AutoId = reValue;
@@ -177,7 +177,7 @@ namespace WelneVik.WorkShop.BusinessLayer
             if (reValue <= 0) return false;
 
             // add telephones
-            AddPersonTelephones(_info.AutoId, _info.Telephones);
+            if (!AddPersonTelephones(_info.AutoId, _info.Telephones)) return false;
 
             // AutoId is overwritten with whatever scalar UpdatePerson returns.
             _info.AutoId = reValue;
