@@ -67,16 +67,22 @@ namespace WelneVik.WorkShop.BusinessLayer
             List<GroupInfo> list = new List<GroupInfo>();
 
             IDataReader reader = DataLayer.DataLayer.ExecStoredProc("WelneViks");
-            while (reader.Read())
+            try
             {
-                _info = new GroupInfo();
-                _info.AutoId = reader.GetInt32(0);
-                _info.Name = reader.GetString(1);
-                _info.ParentGroup = reader.GetValue(2) == DBNull.Value ? 0 : reader.GetInt32(2);
+                while (reader.Read())
+                {
+                    _info = new GroupInfo();
+                    _info.AutoId = reader.GetInt32(0);
+                    _info.Name = reader.GetString(1);
+                    _info.ParentGroup = reader.GetValue(2) == DBNull.Value ? 0 : reader.GetInt32(2);
 
-                list.Add(_info);
+                    list.Add(_info);
+                }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
 
             return list.ToArray();
         }
@@ -87,16 +93,22 @@ namespace WelneVik.WorkShop.BusinessLayer
             List<GroupInfo> list = new List<GroupInfo>();
 
             IDataReader reader = DataLayer.DataLayer.ExecStoredProc("GetRoots");
-            while (reader.Read())
+            try
             {
-                _info = new GroupInfo();
-                _info.AutoId = reader.GetInt32(0);
-                _info.Name = reader.GetString(1);
-                _info.ParentGroup = reader.GetValue(2) == DBNull.Value ? 0 : reader.GetInt32(2);
+                while (reader.Read())
+                {
+                    _info = new GroupInfo();
+                    _info.AutoId = reader.GetInt32(0);
+                    _info.Name = reader.GetString(1);
+                    _info.ParentGroup = reader.GetValue(2) == DBNull.Value ? 0 : reader.GetInt32(2);
 
-                list.Add(_info);
+                    list.Add(_info);
+                }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
 
             return list.ToArray();
         }
@@ -113,14 +125,20 @@ namespace WelneVik.WorkShop.BusinessLayer
             IDataReader reader = DataLayer.DataLayer.ExecStoredProc("WelneVikInfo"
                                                                     , new SqlParameter("@AutoId", _GroupId)
                                                                    );
-            while (reader.Read())
+            try
             {
-                _info = new GroupInfo();
-                _info.AutoId = _GroupId;
-                _info.Name = reader.GetString(1);
-                _info.ParentGroup = reader.GetValue(2) == DBNull.Value ? 0 : reader.GetInt32(2);
+                while (reader.Read())
+                {
+                    _info = new GroupInfo();
+                    _info.AutoId = _GroupId;
+                    _info.Name = reader.GetString(1);
+                    _info.ParentGroup = reader.GetValue(2) == DBNull.Value ? 0 : reader.GetInt32(2);
+                }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
 
             return _info;
         }
@@ -133,16 +151,22 @@ namespace WelneVik.WorkShop.BusinessLayer
             IDataReader reader = DataLayer.DataLayer.ExecStoredProc("WelneVikChilds"
                                                                     , new SqlParameter("@AutoId", _GroupId)
                                                                    );
-            while (reader.Read())
+            try
             {
-                _info = new GroupInfo();
-                _info.AutoId = reader.GetInt32(0);
-                _info.Name = reader.GetString(1);
-                _info.ParentGroup = reader.GetValue(2) == DBNull.Value ? 0 : reader.GetInt32(2);
+                while (reader.Read())
+                {
+                    _info = new GroupInfo();
+                    _info.AutoId = reader.GetInt32(0);
+                    _info.Name = reader.GetString(1);
+                    _info.ParentGroup = reader.GetValue(2) == DBNull.Value ? 0 : reader.GetInt32(2);
 
-                list.Add(_info);
+                    list.Add(_info);
+                }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
 
             return list.ToArray();
         }

@@ -27,19 +27,25 @@ namespace WelneVik.WorkShop.BusinessLayer
             IDataReader reader = DataLayer.DataLayer.ExecStoredProc("GetPersonTelephones",
                                                                         new SqlParameter("@PersonId", PersonId)
                                                                     );
-            while (reader.Read())
+            try
             {
-                Tele_Info = new PersonTelephoneInfo();
-                Tele_Info.PersonId = PersonId;
-                Tele_Info.Number = reader.GetValue(2) != DBNull.Value ? reader.GetString(2) : "";
-                Tele_Info.WorkExt = reader.GetValue(4) == DBNull.Value ? 0 : reader.GetInt32(4);
-                Tele_Info.TelephoneType = (Globals.TelephoneTypes)(reader.GetValue(3) != DBNull.Value ? reader.GetInt32(3) : 0);
-                Tele_Info.CreatedDate = reader.GetDateTime(5);
-                Tele_Info.LastModifiedDate = reader.GetDateTime(6);
+                while (reader.Read())
+                {
+                    Tele_Info = new PersonTelephoneInfo();
+                    Tele_Info.PersonId = PersonId;
+                    Tele_Info.Number = reader.GetValue(2) != DBNull.Value ? reader.GetString(2) : "";
+                    Tele_Info.WorkExt = reader.GetValue(4) == DBNull.Value ? 0 : reader.GetInt32(4);
+                    Tele_Info.TelephoneType = (Globals.TelephoneTypes)(reader.GetValue(3) != DBNull.Value ? reader.GetInt32(3) : 0);
+                    Tele_Info.CreatedDate = reader.GetDateTime(5);
+                    Tele_Info.LastModifiedDate = reader.GetDateTime(6);
 
-                list.Add(Tele_Info);
+                    list.Add(Tele_Info);
+                }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
 
             return list.ToArray();
         }
@@ -98,31 +104,37 @@ namespace WelneVik.WorkShop.BusinessLayer
             IDataReader reader = DataLayer.DataLayer.ExecStoredProc("GetPersonInfo"
                                                                         , new SqlParameter("@AutoId", _PersonId)
                                                                     );
-            while (reader.Read())
+            try
             {
-                _info = new PersonInfo();
-                _info.AutoId = _PersonId;
-                _info.FName = reader.GetString(1);
-                _info.LName = reader.GetString(2);
-                _info.JobTitle = (reader.GetValue(3) != DBNull.Value ? reader.GetString(3) : null);
-                _info.BirthDate = reader.GetDateTime(4);
-                _info.Address = reader.GetValue(5) != DBNull.Value ? reader.GetString(5) : null;
-                _info.EMail = reader.GetValue(6) != DBNull.Value ? reader.GetString(6) : null;
-                _info.Note = reader.GetValue(7) != DBNull.Value ? reader.GetString(7) : null;
-                _info.Image = reader.GetValue(8) != DBNull.Value ? (byte[])reader.GetValue(8) : null;
-                _info.CreatedDate = reader.GetDateTime(9);
-                _info.LastModifiedDate = reader.GetDateTime(10);
+                while (reader.Read())
+                {
+                    _info = new PersonInfo();
+                    _info.AutoId = _PersonId;
+                    _info.FName = reader.GetString(1);
+                    _info.LName = reader.GetString(2);
+                    _info.JobTitle = (reader.GetValue(3) != DBNull.Value ? reader.GetString(3) : null);
+                    _info.BirthDate = reader.GetDateTime(4);
+                    _info.Address = reader.GetValue(5) != DBNull.Value ? reader.GetString(5) : null;
+                    _info.EMail = reader.GetValue(6) != DBNull.Value ? reader.GetString(6) : null;
+                    _info.Note = reader.GetValue(7) != DBNull.Value ? reader.GetString(7) : null;
+                    _info.Image = reader.GetValue(8) != DBNull.Value ? (byte[])reader.GetValue(8) : null;
+                    _info.CreatedDate = reader.GetDateTime(9);
+                    _info.LastModifiedDate = reader.GetDateTime(10);
 
-                _group = new GroupInfo();
-                _group.AutoId = reader.GetInt32(11);
-                _group.Name = reader.GetString(12);
-                _group.ParentGroup = reader.GetValue(13) == DBNull.Value ? 0 : reader.GetInt32(13);
+                    _group = new GroupInfo();
+                    _group.AutoId = reader.GetInt32(11);
+                    _group.Name = reader.GetString(12);
+                    _group.ParentGroup = reader.GetValue(13) == DBNull.Value ? 0 : reader.GetInt32(13);
 
-                _info.Group = _group;
-                // Opens a second reader while the first is still open.
-                _info.Telephones = GetPersonTelephones(_PersonId);
+                    _info.Group = _group;
+                    // Opens a second reader while the first is still open.
+                    _info.Telephones = GetPersonTelephones(_PersonId);
+                }
             }
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
 
             return _info;
         }
@@ -241,57 +253,62 @@ namespace WelneVik.WorkShop.BusinessLayer
             GroupInfo _group = null;
             PersonInfo _PersonInfo = null;
 
-            while (reader.Read())
+            try
             {
-                if (reader.GetInt32(0) != lastPersonId)
+                while (reader.Read())
                 {
-                    // fill info
-                    if (lastPersonId > 0)
+                    if (reader.GetInt32(0) != lastPersonId)
                     {
-                        _PersonInfo.Telephones = (list_telephones == null ? null : list_telephones.ToArray());
-                        list_persons.Add(_PersonInfo);
+                        // fill info
+                        if (lastPersonId > 0)
+                        {
+                            _PersonInfo.Telephones = (list_telephones == null ? null : list_telephones.ToArray());
+                            list_persons.Add(_PersonInfo);
+                        }
+
+                        _PersonInfo = new PersonInfo();
+                        list_telephones = new List<PersonTelephoneInfo>();
+                        // update all info
+                        _PersonInfo.AutoId = reader.GetInt32(0);
+                        _PersonInfo.FName = reader.GetString(1);
+                        _PersonInfo.LName = reader.GetString(2);
+                        _PersonInfo.JobTitle = (reader.GetValue(3) != DBNull.Value ? reader.GetString(3) : "");
+                        _PersonInfo.BirthDate = reader.GetDateTime(4);
+                        _PersonInfo.EMail = (reader.GetValue(5) != DBNull.Value ? reader.GetString(5) : "");
+
+                        _group = new GroupInfo();
+                        _group.AutoId = reader.GetInt32(6);
+                        _group.Name = reader.GetString(7);
+                        _group.ParentGroup = reader.GetValue(8) == DBNull.Value ? 0 : reader.GetInt32(8);
+
+                        _PersonInfo.Group = _group;
+
                     }
 
-                    _PersonInfo = new PersonInfo();
-                    list_telephones = new List<PersonTelephoneInfo>();
-                    // update all info
-                    _PersonInfo.AutoId = reader.GetInt32(0);
-                    _PersonInfo.FName = reader.GetString(1);
-                    _PersonInfo.LName = reader.GetString(2);
-                    _PersonInfo.JobTitle = (reader.GetValue(3) != DBNull.Value ? reader.GetString(3) : "");
-                    _PersonInfo.BirthDate = reader.GetDateTime(4);
-                    _PersonInfo.EMail = (reader.GetValue(5) != DBNull.Value ? reader.GetString(5) : "");
+                    // update Tele_Info
+                    Tele_Info = new PersonTelephoneInfo();
+                    // Every row adds a phone, even one whose number columns are all DBNull. Such a
+                    // phone comes back with an empty Number.
+                    Tele_Info.PersonId = _PersonInfo.AutoId;
+                    Tele_Info.Number = reader.GetValue(9) != DBNull.Value ? reader.GetString(9) : "";
+                    Tele_Info.WorkExt = reader.GetValue(11) == DBNull.Value ? 0 : reader.GetInt32(11);
+                    Tele_Info.TelephoneType = (Globals.TelephoneTypes)(reader.GetValue(10) != DBNull.Value ? reader.GetInt32(10) : 0);
 
-                    _group = new GroupInfo();
-                    _group.AutoId = reader.GetInt32(6);
-                    _group.Name = reader.GetString(7);
-                    _group.ParentGroup = reader.GetValue(8) == DBNull.Value ? 0 : reader.GetInt32(8);
-
-                    _PersonInfo.Group = _group;
-
+                    list_telephones.Add(Tele_Info);
+                    lastPersonId = _PersonInfo.AutoId;
                 }
 
-                // update Tele_Info
-                Tele_Info = new PersonTelephoneInfo();
-                // Every row adds a phone, even one whose number columns are all DBNull. Such a
-                // phone comes back with an empty Number.
-                Tele_Info.PersonId = _PersonInfo.AutoId;
-                Tele_Info.Number = reader.GetValue(9) != DBNull.Value ? reader.GetString(9) : "";
-                Tele_Info.WorkExt = reader.GetValue(11) == DBNull.Value ? 0 : reader.GetInt32(11);
-                Tele_Info.TelephoneType = (Globals.TelephoneTypes)(reader.GetValue(10) != DBNull.Value ? reader.GetInt32(10) : 0);
-
-                list_telephones.Add(Tele_Info);
-                lastPersonId = _PersonInfo.AutoId;
+                // Flushes the last person, which the loop only adds when the id changes.
+                if (lastPersonId > 0)
+                {
+                    _PersonInfo.Telephones = (list_telephones == null ? null : list_telephones.ToArray());
+                    list_persons.Add(_PersonInfo);
+                }
             }
-
-            // Flushes the last person, which the loop only adds when the id changes.
-            if (lastPersonId > 0)
+            finally
             {
-                _PersonInfo.Telephones = (list_telephones == null ? null : list_telephones.ToArray());
-                list_persons.Add(_PersonInfo);
+                reader.Close();
             }
-
-            reader.Close();
 
             return list_persons == null ? null : list_persons.ToArray();
         }
