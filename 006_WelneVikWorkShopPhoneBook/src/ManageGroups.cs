@@ -70,6 +70,8 @@ namespace WelneVik.WorkShop.PhoneBook
                     // are added in AfterSelect.
                     PersonDetails frm = new PersonDetails(int.Parse(grdvwPersons.Rows[e.RowIndex].Cells["PersonId"].Value.ToString()));
                     frm.ShowDialog();
+                    // A closed modal form is hidden, not disposed.
+                    frm.Dispose();
                 
             }
             else if (grdvwPersons.Columns[e.ColumnIndex].Name == "bntRemove")
@@ -91,6 +93,7 @@ namespace WelneVik.WorkShop.PhoneBook
         {
             AddGroup frm = new AddGroup(true);
             frm.ShowDialog();
+            frm.Dispose();
             // ShowDialog blocks until the dialog closes, so the rebind runs afterwards and picks
             // up any group that was added.
             TreeOfGroups.BindGroups(ref treeofgroups);
@@ -130,6 +133,7 @@ namespace WelneVik.WorkShop.PhoneBook
         {
             AdvancedSearch frm = new AdvancedSearch();
             frm.ShowDialog();
+            frm.Dispose();
         }
     }
    
