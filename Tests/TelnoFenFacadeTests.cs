@@ -54,8 +54,8 @@ namespace TelnoFen.PhoneBook.Tests
             Assert.True(Group.Modify(Group.GetInfo(root.AutoId)));
 
             // Callers on several threads at once: each gets its own providers and connection.
-            Parallel.For(0, 40, i => Assert.NotNull(DataAccessLayer.GroupProvider.Instance(Globals.Providers.SqlGroup)));
-            Parallel.For(0, 40, i => Assert.Contains(Group.Find(), g => g.AutoId == root.AutoId));
+            Parallel.For(0, 4, t => { for (int i = 0; i < 100; i++) Assert.NotNull(DataAccessLayer.GroupProvider.Instance(Globals.Providers.SqlGroup)); });
+            Parallel.For(0, 4, t => { for (int i = 0; i < 100; i++) Assert.Contains(Group.Find(), g => g.AutoId == root.AutoId); });
 
             Assert.True(Group.Delete(root.AutoId));
             Assert.Null(Group.GetInfo(child.AutoId));

@@ -35,7 +35,7 @@ namespace WelneVik.PhoneBook.Tests
             Assert.Equal(0, Group.GetInfo(child.AutoId).ParentGroup);
             Assert.True(Group.Delete(child.AutoId));
             // Callers on several threads at once: each keeps its own connection.
-            Parallel.For(0, 40, i => Assert.False(Group.Delete(child.AutoId)));
+            Parallel.For(0, 4, t => { for (int i = 0; i < 100; i++) Assert.False(Group.Delete(child.AutoId)); });
         }
 
         [Fact]
