@@ -10,7 +10,7 @@ using Xunit;
 namespace WelneVik.WorkShop.Tests
 {
     /// <summary>
-    /// 004's business layer as the program joins it: GroupProvider.Instance() and
+    /// The WorkShop business layer as the program joins it: GroupProvider.Instance() and
     /// PersonProvider.Instance() over DataLayer, SqlHelper, the stand-in and PostgreSQL.
     /// </summary>
     public class BusinessLayerTests

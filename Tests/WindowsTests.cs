@@ -13,7 +13,7 @@ using static WelneVik.WorkShop.Tests.BusinessLayerTests;
 namespace WelneVik.WorkShop.Tests
 {
     /// <summary>
-    /// 006's windows as the program opens them, shown under Xvfb, over the stand-in's data. The
+    /// The program's windows as it opens them, shown under Xvfb, over the stand-in's data. The
     /// dialogs that ManageGroups opens with ShowDialog are shown here as it creates them.
     /// </summary>
     public class WindowsTests

@@ -1,8 +1,8 @@
 namespace WelneVik.WorkShop.DataLayer
 {
     /// <summary>
-    /// The WorkShop's data layer is 002's SqlHelper: groupImpl and PersonImpl call its static
-    /// members through this name.
+    /// The WorkShop's data layer is the data access layer's SqlHelper: groupImpl and PersonImpl
+    /// call its static members through this name.
     /// </summary>
     public class DataLayer : WelneVik.PhoneBook.DataAccessLayer.SqlHelper
     {
