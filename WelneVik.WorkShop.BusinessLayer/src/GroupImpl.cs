@@ -12,7 +12,7 @@ namespace WelneVik.WorkShop.BusinessLayer
     /// Maps group rows through stored procedures. Column 0 is the id, 1 the name and 2 the parent,
     /// which reads as 0 when DBNull.
     /// </summary>
-    internal class groupImpl : GroupProvider
+    internal class GroupImpl : GroupProvider
     {
         public override bool Add(GroupInfo _info)
         {

@@ -16,15 +16,13 @@ namespace WelneVik.WorkShop.BusinessLayer
         public abstract GroupInfo   GetInfo(int _GroupId);
 
         /// <summary>
-        /// Lazy creation has no lock, so racing first calls may each build a groupImpl.
+        /// Lazy creation has no lock, so racing first calls may each build a GroupImpl.
         /// </summary>
         public static GroupProvider Instance()
         {
             if (null == objProvider)
             {
-                groupImpl objinterface;
-                objinterface = new groupImpl();
-                objProvider = objinterface;
+                objProvider = new GroupImpl();
             }
             return objProvider;
         }

@@ -22,9 +22,7 @@ namespace WelneVik.WorkShop.BusinessLayer
         {
             if (null == objProvider)
             {
-                PersonImpl objinterface;
-                objinterface = new PersonImpl();
-                objProvider = objinterface;
+                objProvider = new PersonImpl();
             }
             return objProvider;
         }
