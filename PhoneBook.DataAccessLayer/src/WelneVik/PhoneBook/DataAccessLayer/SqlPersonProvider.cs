@@ -228,7 +228,7 @@ namespace WelneVik.PhoneBook.DataAccessLayer
                 );
 
 
-            Int32 _PersonId1 = 0;
+            Int32 _LastPersonId = 0;
             List<PersonInfo> _PersonInfos = new List<PersonInfo>();
 
             List<PersonTelephoneInfo> _telephones = null;
@@ -241,9 +241,9 @@ namespace WelneVik.PhoneBook.DataAccessLayer
             {
                 while (dr.Read())
                 {
-                    if (_PersonId1 != dr.GetInt32(0))
+                    if (_LastPersonId != dr.GetInt32(0))
                     {
-                        if (_PersonId1 > 0)
+                        if (_LastPersonId > 0)
                         {
                             _PersonInfo.Telephones = (null == _telephones ? null : _telephones.ToArray());
                             _PersonInfos.Add(_PersonInfo);
@@ -281,9 +281,9 @@ namespace WelneVik.PhoneBook.DataAccessLayer
 
                     _telephones.Add(_telephone);
 
-                    _PersonId1 = _PersonInfo.AutoId;
+                    _LastPersonId = _PersonInfo.AutoId;
                 }
-                if (_PersonId1 > 0)
+                if (_LastPersonId > 0)
                 {
                     _PersonInfo.Telephones = (null == _telephones ? null : _telephones.ToArray());
                     _PersonInfos.Add(_PersonInfo);
