@@ -84,8 +84,8 @@ namespace WelneVik.WorkShop.PhoneBook
         {
             if (e.RowIndex > -1 && grdvwPersons.Columns[3] is DataGridViewCheckBoxColumn)
             {
-                DataGridViewCheckBoxColumn cell = (DataGridViewCheckBoxColumn)grdvwPersons.Columns[3];
-                cell.Selected = !cell.Selected;
+                DataGridViewCheckBoxColumn column = (DataGridViewCheckBoxColumn)grdvwPersons.Columns[3];
+                column.Selected = !column.Selected;
             }
         }
 
@@ -129,7 +129,7 @@ namespace WelneVik.WorkShop.PhoneBook
 
         }
 
-        private void btnAddPerson_Click(object sender, EventArgs e)
+        private void btnAdvancedSearch_Click(object sender, EventArgs e)
         {
             AdvancedSearch frm = new AdvancedSearch();
             frm.ShowDialog();
@@ -166,7 +166,7 @@ namespace WelneVik.WorkShop.PhoneBook
             this.treeofgroups = new System.Windows.Forms.TreeView();
             this.btnRemovegroup = new System.Windows.Forms.Button();
             this.btnAddGroup = new System.Windows.Forms.Button();
-            this.btnAddPerson = new System.Windows.Forms.Button();
+            this.btnAdvancedSearch = new System.Windows.Forms.Button();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.grdvwPersons = new System.Windows.Forms.DataGridView();
             this.PersonId = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -225,15 +225,15 @@ namespace WelneVik.WorkShop.PhoneBook
             this.btnAddGroup.UseVisualStyleBackColor = true;
             this.btnAddGroup.Click += new System.EventHandler(this.btnAddGroup_Click);
             // 
-            // btnAddPerson
+            // btnAdvancedSearch
             // 
-            this.btnAddPerson.Location = new System.Drawing.Point(680, 0);
-            this.btnAddPerson.Name = "btnAddPerson";
-            this.btnAddPerson.Size = new System.Drawing.Size(120, 21);
-            this.btnAddPerson.TabIndex = 5;
-            this.btnAddPerson.Text = "Advanced Search";
-            this.btnAddPerson.UseVisualStyleBackColor = true;
-            this.btnAddPerson.Click += new System.EventHandler(this.btnAddPerson_Click);
+            this.btnAdvancedSearch.Location = new System.Drawing.Point(680, 0);
+            this.btnAdvancedSearch.Name = "btnAdvancedSearch";
+            this.btnAdvancedSearch.Size = new System.Drawing.Size(120, 21);
+            this.btnAdvancedSearch.TabIndex = 5;
+            this.btnAdvancedSearch.Text = "Advanced Search";
+            this.btnAdvancedSearch.UseVisualStyleBackColor = true;
+            this.btnAdvancedSearch.Click += new System.EventHandler(this.btnAdvancedSearch_Click);
             // 
             // groupBox1
             // 
@@ -298,7 +298,7 @@ namespace WelneVik.WorkShop.PhoneBook
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(808, 405);
-            this.Controls.Add(this.btnAddPerson);
+            this.Controls.Add(this.btnAdvancedSearch);
             this.Controls.Add(this.groupBox1);
             this.Controls.Add(this.grpPgroup);
             this.HelpButton = true;
@@ -323,7 +323,7 @@ namespace WelneVik.WorkShop.PhoneBook
         private TreeView treeofgroups;
         private Button btnRemovegroup;
         private Button btnAddGroup;
-        private Button btnAddPerson;
+        private Button btnAdvancedSearch;
         private GroupBox groupBox1;
         private DataGridView grdvwPersons;
         private DataGridViewTextBoxColumn PersonId;
