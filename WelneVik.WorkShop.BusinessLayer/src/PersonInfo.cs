@@ -16,8 +16,8 @@ namespace WelneVik.WorkShop.BusinessLayer
         private string _Address;
         private string _EMail;
         /// <summary>
-        /// Add and Modify replace the stored numbers with this array only when it is non-null and
-        /// non-empty.
+        /// Add and Modify replace the stored numbers with this array when it is non-null; an empty
+        /// one removes them.
         /// </summary>
         private PersonTelephoneInfo[] _Telephones;
         private string _Note;
